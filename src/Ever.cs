@@ -1,5 +1,4 @@
 namespace Ever {
-    using SignalAlign;
     using System;
     using System.Collections.Generic;
     using System.CodeDom.Compiler;
@@ -289,6 +288,44 @@ namespace Ever {
             else {
                 this.canvas1.Children.Remove(this.selectionBox);
             }
+        }
+
+        private void selectSelectedBeams() {
+            this.setBoxSelection(false, true);
+        }
+
+        private void DEselectSelectedBeams() {
+            this.setBoxSelection(false, false);
+        }
+
+        private void selectCuttedAndSelectedBeams() {
+            this.setBoxSelection(true, true);
+        }
+
+        private void DEselectCuttedAndSelectedBeams() {
+            this.setBoxSelection(true, false);
+        }
+
+        // seleziona (o deseleziona) le aste interne al riquadro e, se cutted, anche quelle che ne tagliano un lato
+        private void setBoxSelection(bool cutted, bool select) {
+            double left = this.selectionBox.Margin.Left;
+            double top = this.selectionBox.Margin.Top;
+            double right = left + this.selectionBox.Width;
+            double bottom = top + this.selectionBox.Height;
+            foreach (visualBeam beam in vBeams) {
+                bool inside = beam.x1V >= left & beam.x1V <= right & beam.y1V >= top & beam.y1V <= bottom &
+                    beam.x2V >= left & beam.x2V <= right & beam.y2V >= top & beam.y2V <= bottom;
+                if (inside || (cutted && (beam.cutsHorizontalSide(left, right, top) || beam.cutsHorizontalSide(left, right, bottom) ||
+                    beam.cutsVerticalSide(top, bottom, left) || beam.cutsVerticalSide(top, bottom, right)))) {
+                    beam.isSelected = select;
+                    if (select) {
+                        this.addBeamToSelection(beam);
+                    } else {
+                        this.removeBeamFromSelection(beam);
+                    }
+                }
+            }
+            this.draw();
         }
 
         private void mouseMove(object sender, MouseEventArgs e) {

@@ -25,7 +25,6 @@ namespace Ever
     /// </summary>
     public partial class MainWindow : Window, INotifyPropertyChanged
     {
-        private enum drawDiagType { AxialForce, Moment, Shear, Deformation, none };
 
         private void button28_Click(object sender, RoutedEventArgs e)
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -21,7 +22,71 @@ namespace Ever
     /// </summary>
     public partial class MainWindow : Window, INotifyPropertyChanged
     {
-        public enum drawDiagType { None, Shear, Moment, AxialForce };
+        public ObservableCollection<visualBeam> vBeams = new ObservableCollection<visualBeam>();
+        public ObservableCollection<visualNode> vNodes = new ObservableCollection<visualNode>();
+        public ObservableCollection<LoadWrapper> loads = new ObservableCollection<LoadWrapper>();
+        public ObservableCollection<Material> mats = new ObservableCollection<Material>();
+        public ObservableCollection<SectionProperties> sections = new ObservableCollection<SectionProperties>();
+        private multiVisualBeamWrapper selectionWrapper;
+        private PlaneFrame frame;
+        public bool isComputed;
+        private drawDiagType drawDiag = drawDiagType.None;
+        private List<double[,]> deflectionList = new List<double[,]>(), tBdValues = new List<double[,]>();
+        private List<Polyline> deformedDrawings = new List<Polyline>();
+        private List<Label> valueLabels = new List<Label>();
+        private List<Line> griglia = new List<Line>();
+        private MyVisualHost content = new MyVisualHost(), diagram = new MyVisualHost(), originArrows = new MyVisualHost();
+        private double maxDeflection, scale = 50, x0, y0, x0T, y0T, passoGriglia = 1;
+        private int zoomCoeff = 50;
+        private visualBeam tempBeam;
+        private bool isDrawing, canDraw, isSelecting, startchanging;
+        private double startX, startY, oldXpan, oldYpan;
+        public DiagramWindow diagWindow;
+        private Line minusSign = new Line();
+        private Rectangle selectionBox = new Rectangle() { Stroke = Brushes.White };
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public MainWindow()
+        {
+            selectionWrapper = new multiVisualBeamWrapper(this);
+            tempBeam = new visualBeam(0, 0, 0, 0, 0, 0, scale, this, "");
+            tempBeam.isConstructionLine = true;
+            InitializeComponent();
+            listBox1.ItemsSource = vBeams;
+            nodeList.ItemsSource = nodeLoadBox.ItemsSource = vNodes;
+            patternLoadBox.ItemsSource = loads;
+            listBox2.ItemsSource = matBox.ItemsSource = mats;
+            secListBox.ItemsSource = secBox.ItemsSource = sections;
+            listBox3.ItemsSource = selectionWrapper.loads;
+        }
+
+        public PlaneFrame getPlaneFrame()
+        {
+            return frame;
+        }
+
+        private void setOriginArrows()
+        {
+            Point o = new Point(x0 - x0T * scale, y0 + y0T * scale);
+            DrawingVisual visual = new DrawingVisual();
+            using (DrawingContext dc = visual.RenderOpen())
+            {
+                Pen xPen = new Pen(Brushes.Red, 2), yPen = new Pen(Brushes.LimeGreen, 2);
+                dc.DrawLine(xPen, o, new Point(o.X + 30, o.Y));
+                dc.DrawLine(xPen, new Point(o.X + 30, o.Y), new Point(o.X + 24, o.Y - 4));
+                dc.DrawLine(xPen, new Point(o.X + 30, o.Y), new Point(o.X + 24, o.Y + 4));
+                dc.DrawLine(yPen, o, new Point(o.X, o.Y - 30));
+                dc.DrawLine(yPen, new Point(o.X, o.Y - 30), new Point(o.X - 4, o.Y - 24));
+                dc.DrawLine(yPen, new Point(o.X, o.Y - 30), new Point(o.X + 4, o.Y - 24));
+            }
+            originArrows.Clear();
+            originArrows.AddChildren(visual);
+        }
+
+        private void MenuItem_Language(object sender, RoutedEventArgs e)
+        {
+            App.Instance.SwitchLanguage((string)((MenuItem)sender).Tag);
+        }
 
         private void drawShear()
         {

@@ -1,4 +1,3 @@
-using Ever.Classes;
 using StructureSolver;
 using System;
 using System.Collections.Generic;

@@ -13,7 +13,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using VisualPrint;
-using VisualPrint.Properties;
 
 namespace Ever
 {

@@ -219,11 +219,11 @@ public class MatriceQuadrata : Matrice
     public MatriceQuadrata matriceInversaFast()
     {
         
-        DenseMatrix ainv = new DenseMatrix(matrix);
+        DenseMatrix ainv = DenseMatrix.OfArray(matrix);
         double det = ainv.Determinant();
         if (Math.Round(det, 5) == 0)
             throw new Exception("Matrice Singolare");
-        DenseMatrix invert = new DenseMatrix(ainv.Inverse());
+        DenseMatrix invert = (DenseMatrix)ainv.Inverse();
         MatriceQuadrata toReturn = new MatriceQuadrata(dim);
 
         for (int i = 0; i < dim; i++)

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MathNet.Numerics.LinearAlgebra.Double;
-using MathNet.Numerics.LinearAlgebra.Generic;
 using System;
 namespace StructureSolver
 {
