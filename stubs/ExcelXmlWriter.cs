@@ -64,14 +64,18 @@ namespace CarlosAg.ExcelXmlWriter
         public StyleBorderCollection Borders = new StyleBorderCollection();
     }
 
-    public class WorksheetStyleCollection : List<WorksheetStyle>
+    public class ItemList<T> : List<T>
     {
-        public WorksheetStyle Add(string id)
+        protected T added(T item)
         {
-            WorksheetStyle style = new WorksheetStyle { ID = id };
-            Add(style);
-            return style;
+            Add(item);
+            return item;
         }
+    }
+
+    public class WorksheetStyleCollection : ItemList<WorksheetStyle>
+    {
+        public WorksheetStyle Add(string id) { return added(new WorksheetStyle { ID = id }); }
     }
 
     public class WorksheetColumn
@@ -97,26 +101,16 @@ namespace CarlosAg.ExcelXmlWriter
         public WorksheetCell(string text, DataType type) { Data.Text = text; Data.Type = type; }
     }
 
-    public class WorksheetCellCollection : List<WorksheetCell>
+    public class WorksheetCellCollection : ItemList<WorksheetCell>
     {
-        public WorksheetCell Add()
-        {
-            WorksheetCell cell = new WorksheetCell();
-            Add(cell);
-            return cell;
-        }
+        public WorksheetCell Add() { return added(new WorksheetCell()); }
     }
 
     public class WorksheetRow { public WorksheetCellCollection Cells = new WorksheetCellCollection(); }
 
-    public class WorksheetRowCollection : List<WorksheetRow>
+    public class WorksheetRowCollection : ItemList<WorksheetRow>
     {
-        public WorksheetRow Add()
-        {
-            WorksheetRow row = new WorksheetRow();
-            Add(row);
-            return row;
-        }
+        public WorksheetRow Add() { return added(new WorksheetRow()); }
     }
 
     public class WorksheetTable
@@ -131,14 +125,9 @@ namespace CarlosAg.ExcelXmlWriter
         public WorksheetTable Table = new WorksheetTable();
     }
 
-    public class WorksheetCollection : List<Worksheet>
+    public class WorksheetCollection : ItemList<Worksheet>
     {
-        public Worksheet Add(string name)
-        {
-            Worksheet sheet = new Worksheet { Name = name };
-            Add(sheet);
-            return sheet;
-        }
+        public Worksheet Add(string name) { return added(new Worksheet { Name = name }); }
     }
 
     public class Workbook
