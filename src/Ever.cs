@@ -219,6 +219,7 @@ namespace Ever {
                         if (n1 == -1) {
                             vB.nodo1 = nodo1;                            
                             vNodes.Add(nodo1);
+                            nodo1.ID = (string)Application.Current.FindResource("Node") + " " + vNodes.Count.ToString();
                         } else {
                             vB.nodo1 = vNodes.ElementAt(n1);
                             nodeNumber --;
@@ -230,7 +231,7 @@ namespace Ever {
                         if (n2 == -1) {
                             vB.nodo2 = nodo2;
                             vNodes.Add(nodo2);
-                            nodo2.id = (string)Application.Current.FindResource("Node") + " " + nodeNumber.ToString();
+                            nodo2.ID = (string)Application.Current.FindResource("Node") + " " + vNodes.Count.ToString();
                         } else {
                             vB.nodo2 = vNodes.ElementAt(n2);
                             vB.x2V = vNodes.ElementAt(n2).xV;
@@ -308,6 +309,9 @@ namespace Ever {
 
         // seleziona (o deseleziona) le aste interne al riquadro e, se cutted, anche quelle che ne tagliano un lato
         private void setBoxSelection(bool cutted, bool select) {
+            if (this.canvas1.Children.IndexOf(this.selectionBox) < 0) {
+                return;
+            }
             double left = this.selectionBox.Margin.Left;
             double top = this.selectionBox.Margin.Top;
             double right = left + this.selectionBox.Width;
@@ -320,6 +324,7 @@ namespace Ever {
                     beam.isSelected = select;
                     if (select) {
                         this.addBeamToSelection(beam);
+                        this.listBox1.SelectedItem = beam;
                     } else {
                         this.removeBeamFromSelection(beam);
                     }

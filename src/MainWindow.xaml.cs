@@ -654,6 +654,7 @@ namespace Ever
                 vn.delete(canvas1);
             }
             drawDiag = drawDiagType.None;
+            isComputed = false;
             foreach (visualBeam vb in vBeams)
             {
                 vb.isSelected = false;
@@ -677,6 +678,7 @@ namespace Ever
             setListboxItemsBorderVisibility(nodeList);
             setListboxItemsBorderVisibility(patternLoadBox);
             setListboxItemsBorderVisibility(secListBox);
+            setDisplayParameters();
             autoFit();
         }
 
@@ -726,6 +728,7 @@ namespace Ever
                 vn.delete(canvas1);
             }
             drawDiag = drawDiagType.None;
+            isComputed = false;
             foreach (visualBeam vb in vBeams)
             {
                 vb.isSelected = false;

@@ -486,6 +486,8 @@ namespace Ever
         {
             if (e.Key == Key.Return)
             {
+                isComputed = false;
+                setDisplayParameters();
                 canDraw = true;
             }
             if (e.Key == Key.Escape)

@@ -205,6 +205,8 @@ namespace Ever
                 foreach (visualBeam b in selectedBeams)
                 {
                     b.m = mat;
+                    b.checkDefinitionStatus();
+                    b.draw(main.canvas1);
                 }
             }
         }
@@ -230,6 +232,8 @@ namespace Ever
                 foreach (visualBeam b in selectedBeams)
                 {
                     b.s = sec;
+                    b.checkDefinitionStatus();
+                    b.draw(main.canvas1);
                 }
             }
         }
