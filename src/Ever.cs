@@ -222,7 +222,6 @@ namespace Ever {
                             nodo1.ID = (string)Application.Current.FindResource("Node") + " " + vNodes.Count.ToString();
                         } else {
                             vB.nodo1 = vNodes.ElementAt(n1);
-                            nodeNumber --;
                             vB.x1V = vNodes.ElementAt(n1).xV;
                             vB.y1V = vNodes.ElementAt(n1).yV;
                             vB.x1R = vNodes.ElementAt(n1).xR;
