@@ -173,14 +173,10 @@ namespace Ever
             }
             catch (Exception ex)
             {
-                if (ex.Message.Contains("Matrice Singolare"))
-                {
-                    tipBlock.Text = Application.Current.FindResource("WarningLabile").ToString();
-                    tipBlock.FontSize = 12;
-                    tipBlock.FontWeight = FontWeights.Bold;
-                    tipBlock.Foreground = new SolidColorBrush(System.Windows.Media.Colors.Red);
-                    return;
-                }
+                tipBlock.Text = ex.Message.Contains("Matrice Singolare") ? Application.Current.FindResource("WarningLabile").ToString() : ex.Message;
+                tipBlock.FontSize = 12;
+                tipBlock.FontWeight = FontWeights.Bold;
+                tipBlock.Foreground = new SolidColorBrush(System.Windows.Media.Colors.Red);
             }
         }
 
@@ -443,7 +439,7 @@ namespace Ever
                     defl[i, 2] = frame.getBeamDeflection(j, delta * i)[1];
                     
                     Double val = Math.Sqrt(Math.Pow(defl[i, 1],2) + Math.Pow(defl[i, 2], 2));
-                    if (val > tBdMax[1])
+                    if (val > Math.Sqrt(Math.Pow(tBdMax[1], 2) + Math.Pow(tBdMax[2], 2)))
                     {
                         tBdMax[0] =  delta * i;
                         tBdMax[1] = defl[i, 1];
@@ -517,7 +513,7 @@ namespace Ever
                     defl[i, 2] = frame.getBeamDeflection(j, delta * i)[1];
 
                     Double val = Math.Sqrt(Math.Pow(defl[i, 1], 2) + Math.Pow(defl[i, 2], 2));
-                    if (val > tBdMax[1])
+                    if (val > Math.Sqrt(Math.Pow(tBdMax[1], 2) + Math.Pow(tBdMax[2], 2)))
                     {
                         tBdMax[0] = delta * i;
                         tBdMax[1] = defl[i, 1];

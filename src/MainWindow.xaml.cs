@@ -640,6 +640,7 @@ namespace Ever
                         {
                             saveToFile(a.FileName);
                         }
+                        else return;
                         break;
                     default:
                         break;
@@ -714,6 +715,7 @@ namespace Ever
                         {
                             saveToFile(a.FileName);
                         }
+                        else return;
                         break;
                     default:
                         break;

@@ -101,6 +101,7 @@ namespace Ever
                         {
                             saveToFile(saveDlg.FileName);
                         }
+                        else e.Cancel = true;
                         break;
                 }
 

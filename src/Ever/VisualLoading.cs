@@ -75,7 +75,7 @@ namespace Ever
                     loadList.Add(new StructureSolver.MemberLoadPattern(StructureSolver.TypeLoadPattern.uniformParallelLoading, qyC));
                     break;
                 case refSystem.local:
-                    loadList.Add(new StructureSolver.MemberLoadPattern(StructureSolver.TypeLoadPattern.uniformNormalLoading, qy));
+                    loadList.Add(new StructureSolver.MemberLoadPattern(StructureSolver.TypeLoadPattern.uniformNormalLoading, -qy));
                     loadList.Add(new StructureSolver.MemberLoadPattern(StructureSolver.TypeLoadPattern.uniformParallelLoading, qx));
                     break;
             }

@@ -403,6 +403,10 @@ namespace Ever
                     nodo2 = nodo1;
                     nodo1 = nodoAux;
 
+                    bool aux = startHinge;
+                    startHinge = endHinge;
+                    endHinge = aux;
+
                     double xAux = x1R;
                     double yAux = y1R;
 
@@ -759,6 +763,14 @@ namespace Ever
 
             newBeam1.s = this.s;
             newBeam2.s = this.s;
+
+            newBeam1.startHinge = this.startHinge;
+            newBeam2.endHinge = this.endHinge;
+            foreach (LoadWrapper lw in this.loads)
+            {
+                newBeam1.loads.Add(lw);
+                newBeam2.loads.Add(lw);
+            }
 
             newBeam1.orderNodes();
             newBeam2.orderNodes();

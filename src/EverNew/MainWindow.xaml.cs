@@ -280,8 +280,8 @@ namespace Ever
                                     b.setEndPoint(n2.xV, n2.yV, x0, y0, x0T, y0T, scale);
                                     b.nodo1 = n1;
                                     b.nodo2 = n2;
-                                    b.m = this.mats.ElementAt(idMat);
-                                    b.s = this.sections.ElementAt(idSez);
+                                    b.m = this.mats.ElementAtOrDefault(idMat);
+                                    b.s = this.sections.ElementAtOrDefault(idSez);
                                     vBeams.Add(b);
                                     b.startHinge = sHinge;
                                     b.endHinge = eHinge;
@@ -527,9 +527,10 @@ namespace Ever
                 //cancello tutti gli oggetti selezionati
                 foreach (visualBeam b in selectionWrapper.beams)
                 {
+                    i = -1;
                     foreach (visualBeam y in vBeams)
                     {
-                        if (y.isSelected)
+                        if (y == b & y.isSelected)
                         {
                             i = vBeams.IndexOf(b);
                         }

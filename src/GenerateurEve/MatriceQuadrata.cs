@@ -178,7 +178,7 @@ public class MatriceQuadrata : Matrice
                     i = r;
                     lead++;
                     if (columns == lead)
-                        return new MatriceQuadrata(M.GetLength(0), M);
+                        return new Matrice(M.GetLength(0), M.GetLength(1), M);
 
                 }
             }

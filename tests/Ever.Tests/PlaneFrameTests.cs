@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using StructureSolver;
 using Xunit;
 
@@ -62,6 +63,8 @@ namespace Ever.Tests
             near(P, frame.getBeamShearAt(0, L / 2));
             near(-P * L * L * L / (3 * E * J), frame.getBeamDeflection(0, L)[1]);
             near(0, frame.getBeamDeflection(0, 0)[1]);
+            // the tip turns clockwise, as the deflection curve slopes down
+            near(-P * L * L / (2 * E * J), frame.beams[0].getRotationAt(L));
         }
 
         [Fact]
@@ -80,6 +83,26 @@ namespace Ever.Tests
             near(0, frame.getBeamShearAt(0, L / 2));
             near(-5 * w * Math.Pow(L, 4) / (384 * E * J), frame.getBeamDeflection(0, L / 2)[1]);
             near(0, frame.getBeamAxialForceAt(0, 0));
+            near(-w * L * L * L / (24 * E * J), frame.beams[0].getRotationAt(0));
+            near(0, frame.beams[0].getRotationAt(L / 2));
+        }
+
+        [Fact]
+        public void BeamLoadInGlobalOrLocalAxesOfAHorizontalBeam()
+        {
+            // button34_Click hands each beam to LoadWrapper; a horizontal beam needs only its real end points
+            double L = 4, w = 5;
+            Ever.visualBeam horizontal = (Ever.visualBeam)RuntimeHelpers.GetUninitializedObject(typeof(Ever.visualBeam));
+            horizontal.x2R = L;
+            foreach (Ever.refSystem axes in new[] { Ever.refSystem.global, Ever.refSystem.local })
+            {
+                Node n1 = node(0, 0, true, true), n2 = node(L, 0, false, true);
+                Ever.LoadWrapper load = new Ever.LoadWrapper(axes, 0, -w, "q");
+                PlaneFrame frame = solve(new[] { n1, n2 }, new[] { beam(n1, n2, false, false,
+                    load.getBeamEquivalentLoadList(horizontal).ToArray()) });
+                near(-w * L * L / 8, frame.getBeamMomentAt(0, L / 2));
+                near(-5 * w * Math.Pow(L, 4) / (384 * E * J), frame.getBeamDeflection(0, L / 2)[1]);
+            }
         }
 
         [Fact]
@@ -162,6 +185,16 @@ namespace Ever.Tests
             Exception ex = Assert.ThrowsAny<Exception>(() => solve(new[] { n1, n2 }, new[] { beam(n1, n2, false, false) },
                 new Dictionary<int, double[]> { { 1, new[] { 0, -10.0, 0 } } }));
             Assert.Contains("Matrice Singolare", ex.Message);
+        }
+
+        [Fact]
+        public void RowReductionOfARankDeficientMatrixKeepsEveryColumn()
+        {
+            Matrice r = MatriceQuadrata.toRREF(new double[,] { { 2, 4, 0, 2 }, { 0, 0, 0, 0 } });
+            Assert.Equal(4, r.matrice.GetLength(1));
+            near(1, r.matrice[0, 0]);
+            near(2, r.matrice[0, 1]);
+            near(1, r.matrice[0, 3]);
         }
     }
 }

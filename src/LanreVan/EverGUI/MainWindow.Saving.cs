@@ -7,6 +7,7 @@ using StructureSolver;
 using System.Windows.Threading;
 using Microsoft.Win32;
 using System.IO;
+using System.Globalization;
 using OfficeOpenXml;
 namespace Ever
 {
@@ -283,11 +284,11 @@ namespace Ever
 
                 row = sheet1.Table.Rows.Add();
                 row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell(vb.ID, CarlosAg.ExcelXmlWriter.DataType.String));
-                row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell(vb.nodo1.xR.ToString(), CarlosAg.ExcelXmlWriter.DataType.Number));
-                row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell(vb.nodo1.yR.ToString(), CarlosAg.ExcelXmlWriter.DataType.Number));
-                row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell(vb.nodo2.xR.ToString(), CarlosAg.ExcelXmlWriter.DataType.Number));
-                row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell(vb.nodo2.yR.ToString(), CarlosAg.ExcelXmlWriter.DataType.Number));
-                row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell(vb.getRealLenght().ToString(), CarlosAg.ExcelXmlWriter.DataType.Number));
+                row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell(vb.nodo1.xR.ToString(CultureInfo.InvariantCulture), CarlosAg.ExcelXmlWriter.DataType.Number));
+                row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell(vb.nodo1.yR.ToString(CultureInfo.InvariantCulture), CarlosAg.ExcelXmlWriter.DataType.Number));
+                row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell(vb.nodo2.xR.ToString(CultureInfo.InvariantCulture), CarlosAg.ExcelXmlWriter.DataType.Number));
+                row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell(vb.nodo2.yR.ToString(CultureInfo.InvariantCulture), CarlosAg.ExcelXmlWriter.DataType.Number));
+                row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell(vb.getRealLenght().ToString(CultureInfo.InvariantCulture), CarlosAg.ExcelXmlWriter.DataType.Number));
                 row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell(vb.m.materialName, CarlosAg.ExcelXmlWriter.DataType.String));
                 row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell(vb.s.Name, CarlosAg.ExcelXmlWriter.DataType.String));
 
@@ -305,24 +306,24 @@ namespace Ever
 
                 row = sheet1.Table.Rows.Add();
                 row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell(m.materialName, CarlosAg.ExcelXmlWriter.DataType.String));
-                row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell((m.E / 1000000).ToString(), CarlosAg.ExcelXmlWriter.DataType.Number));
+                row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell((m.E / 1000).ToString(CultureInfo.InvariantCulture), CarlosAg.ExcelXmlWriter.DataType.Number));
 
             }
             row = sheet1.Table.Rows.Add();
             row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell("Nome Sezione", "HeaderStyle"));
             row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell("Area (mm2)", "HeaderStyle"));
-            row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell("Mom. Inerzia (mm2)", "HeaderStyle"));
+            row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell("Mom. Inerzia (mm4)", "HeaderStyle"));
             foreach (SectionProperties s in this.sections)
             {
 
                 row = sheet1.Table.Rows.Add();
                 row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell(s.Name, CarlosAg.ExcelXmlWriter.DataType.String));
-                row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell((s.Area * 1000000).ToString(), CarlosAg.ExcelXmlWriter.DataType.Number));
-                row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell((s.Jz * 1000000000000).ToString(), CarlosAg.ExcelXmlWriter.DataType.Number));
+                row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell((s.Area * 1000000).ToString(CultureInfo.InvariantCulture), CarlosAg.ExcelXmlWriter.DataType.Number));
+                row.Cells.Add(new CarlosAg.ExcelXmlWriter.WorksheetCell((s.Jz * 1000000000000).ToString(CultureInfo.InvariantCulture), CarlosAg.ExcelXmlWriter.DataType.Number));
 
             }
             #endregion
-            string percorso = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\aaa.xls";
+            string percorso = filename;
 
             wb.Save(percorso);
         }

@@ -101,10 +101,10 @@ namespace StructureSolver
         {
             double EIz = this.mat.E * this.sec.Jz;
             double sum = 0;
-            sum += this.localDispMatrix.getElementByIndex(2, 0)*EIz + this.localEndForces.getElementByIndex(2, 0) * x -this.localEndForces.getElementByIndex(1,0)*x*x/2;
+            sum += this.localDispMatrix.getElementByIndex(2, 0)*EIz - this.localEndForces.getElementByIndex(2, 0) * x +this.localEndForces.getElementByIndex(1,0)*x*x/2;
             foreach (MemberLoadPattern lp in this.loadPatterns)
             {
-                sum+=lp.getFi(x);
+                sum-=lp.getFi(x);
             }
             return sum/EIz;
         }

@@ -124,7 +124,7 @@ namespace Ever {
                     punteggi[i, 1] = frame.getBeamDeflection(ix, passo * i)[0];
                     punteggi[i, 2] = frame.getBeamDeflection(ix, passo * i)[1];
                     double valAbs = Math.Sqrt(Math.Pow(punteggi[i, 1], 2) + Math.Pow(punteggi[i, 2], 2));
-                    if (valAbs > maxDeformedValue[1]) {
+                    if (valAbs > Math.Sqrt(Math.Pow(maxDeformedValue[1], 2) + Math.Pow(maxDeformedValue[2], 2))) {
                         maxDeformedValue[0] = passo * i;
                         maxDeformedValue[1] = punteggi[i, 1];
                         maxDeformedValue[2] = punteggi[i, 2];
@@ -251,8 +251,9 @@ namespace Ever {
             if (!this.canDraw) {
                 int bmRemove = -1;
                 foreach (visualBeam vb in this.selectionWrapper.beams) {
+                    bmRemove = -1;
                     foreach (visualBeam vbMain in this.vBeams) {
-                        if (vbMain.isSelected) {
+                        if (vbMain == vb & vbMain.isSelected) {
                             bmRemove = this.vBeams.IndexOf(vb);
                         }
                     }
