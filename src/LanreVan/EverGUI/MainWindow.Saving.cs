@@ -323,9 +323,7 @@ namespace Ever
 
             }
             #endregion
-            string percorso = filename;
-
-            wb.Save(percorso);
+            wb.Save(filename);
         }
 
     }
