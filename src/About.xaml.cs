@@ -45,7 +45,7 @@ namespace Ever
             dialog.DefaultButton = CustomDialogResults.Yes;
             dialog.InstructionHeading = "This software uses 3rd-party components";
             dialog.InstructionText = "This software uses the following 3rd-party components: " + System.Environment.NewLine +
-                "EEPlus library, released under LGPL license." + System.Environment.NewLine +
+                "EPPlus library, released under LGPL license." + System.Environment.NewLine +
                 "VisualPharm icons (www.VisualPharm.com)" + System.Environment.NewLine +
                 "MathNet.Numerics, released under MIT/X11 license.";
             dialog.InstructionText += System.Environment.NewLine + System.Environment.NewLine +

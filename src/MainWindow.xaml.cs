@@ -194,7 +194,7 @@ namespace Ever
                                 (string)l.Content,
                                 System.Globalization.CultureInfo.CurrentCulture,
                                 FlowDirection.LeftToRight,
-                                new Typeface("SegoeUI"), 10, new SolidColorBrush(Colors.White));
+                                new Typeface("Segoe UI"), 10, new SolidColorBrush(Colors.White));
 
                         dc.DrawText(formattedText, new System.Windows.Point(l.Margin.Left, l.Margin.Top));
 
@@ -311,7 +311,7 @@ namespace Ever
                                 (string)l.Content,
                                 System.Globalization.CultureInfo.CurrentCulture,
                                 FlowDirection.LeftToRight,
-                                new Typeface("SegoeUI"), 10, new SolidColorBrush(Colors.White));
+                                new Typeface("Segoe UI"), 10, new SolidColorBrush(Colors.White));
 
                         dc.DrawText(formattedText, new System.Windows.Point(l.Margin.Left, l.Margin.Top));
 
