@@ -193,7 +193,7 @@ namespace Ever
                                     n = riga.IndexOf(tab);
 
                                     string name = riga.Substring(0, n);
-                                    double poisson = 0;
+                                    double unitVolumeWeigth = 0;
                                     riga = riga.Remove(0, n + 1);
                                     //Young
                                     n = riga.IndexOf(tab);
@@ -202,9 +202,9 @@ namespace Ever
                                     if (n > -1)
                                     {
                                         riga = riga.Remove(0, n + 1);
-                                        Double.TryParse(riga, out poisson);
+                                        Double.TryParse(riga, out unitVolumeWeigth);
                                     }
-                                    Material mat = new Material(E, name, poisson);
+                                    Material mat = new Material(E, name, unitVolumeWeigth);
                                     mats.Add(mat);
                                     break;
                                 }
@@ -376,7 +376,7 @@ namespace Ever
             tempBeam.isVisible = false;
             setGriglia(passoGriglia);
 
-            Window1 w = new Window1();
+            SplashScreenWindow w = new SplashScreenWindow();
             w.Owner = this;
             w.ShowDialog();
 

@@ -16,7 +16,7 @@ namespace Ever {
             }
             deformedDrawings.Clear();
             
-            int iii = 0;
+            int beamIndex = 0;
             // cancello le labels precedenti
             foreach (System.Windows.Controls.Label lb in valueLabels) {
                 this.canvas1.Children.Remove(lb);
@@ -24,7 +24,7 @@ namespace Ever {
             valueLabels.Clear();
             
             foreach (visualBeam vb in vBeams) {                
-                int pts = deflectionList.ElementAt(iii).GetLength(0);
+                int pts = deflectionList.ElementAt(beamIndex).GetLength(0);
                 System.Windows.Media.PointCollection pc = new System.Windows.Media.PointCollection();
                 System.Windows.Shapes.Polyline pl = new System.Windows.Shapes.Polyline();
                 double ang = Math.PI-vb.getAngle();
@@ -39,9 +39,9 @@ namespace Ever {
                 
                 for (int j = 0; j < pts; j++) {
                     
-                    double x = deflectionList.ElementAt(iii)[j, 0];
-                    double wy = deflectionList.ElementAt(iii)[j, 1];
-                    double wx = deflectionList.ElementAt(iii)[j, 2];
+                    double x = deflectionList.ElementAt(beamIndex)[j, 0];
+                    double wy = deflectionList.ElementAt(beamIndex)[j, 1];
+                    double wx = deflectionList.ElementAt(beamIndex)[j, 2];
                     System.Windows.Point pt = new System.Windows.Point(wy * this.scale * zoom + (xa + x * this.scale * Math.Cos(ang)), ya - x * this.scale * Math.Sin(ang) - wx * this.scale * zoom);
                     pc.Add(pt);
                 }
@@ -49,11 +49,11 @@ namespace Ever {
                 pl.Stroke = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.LightBlue);
                 deformedDrawings.Add(pl);
 
-                for (int j = 0; j < tBdValues.ElementAt(iii).GetLength(0); j++) {
+                for (int j = 0; j < tBdValues.ElementAt(beamIndex).GetLength(0); j++) {
                     System.Windows.Controls.Label lb = new System.Windows.Controls.Label();
-                    double xv = tBdValues.ElementAt(iii)[j, 0];
-                    double wyv = tBdValues.ElementAt(iii)[j, 1];
-                    double wxv = tBdValues.ElementAt(iii)[j, 2];
+                    double xv = tBdValues.ElementAt(beamIndex)[j, 0];
+                    double wyv = tBdValues.ElementAt(beamIndex)[j, 1];
+                    double wxv = tBdValues.ElementAt(beamIndex)[j, 2];
                     double xc = wyv * this.scale * zoom + (xa + xv * this.scale * Math.Cos(ang));
                     double yc = ya - xv * this.scale * Math.Sin(ang) - wxv * this.scale * zoom;
                     if (!double.IsNaN(xc) | !double.IsNaN(yc)) {
@@ -65,7 +65,7 @@ namespace Ever {
                         valueLabels.Add(lb);
                     }
                 }
-                ++iii;
+                ++beamIndex;
             }
             this.canvas1.Children.Remove(diagram);
             diagram.Clear();
@@ -118,28 +118,28 @@ namespace Ever {
                 }
                 int punti = (int)Math.Floor(this.vBeams.ElementAt(ix).getRealLenght() * this.scale);
                 double passo = this.vBeams.ElementAt(ix).getRealLenght() / (double)punti;
-                double[,] punteggi = new double[punti + 1, 3];
+                double[,] valori = new double[punti + 1, 3];
                 for (int i = 0; i < punti; ++i) {
-                    punteggi[i, 0] = passo * i;
-                    punteggi[i, 1] = frame.getBeamDeflection(ix, passo * i)[0];
-                    punteggi[i, 2] = frame.getBeamDeflection(ix, passo * i)[1];
-                    double valAbs = Math.Sqrt(Math.Pow(punteggi[i, 1], 2) + Math.Pow(punteggi[i, 2], 2));
+                    valori[i, 0] = passo * i;
+                    valori[i, 1] = frame.getBeamDeflection(ix, passo * i)[0];
+                    valori[i, 2] = frame.getBeamDeflection(ix, passo * i)[1];
+                    double valAbs = Math.Sqrt(Math.Pow(valori[i, 1], 2) + Math.Pow(valori[i, 2], 2));
                     if (valAbs > Math.Sqrt(Math.Pow(maxDeformedValue[1], 2) + Math.Pow(maxDeformedValue[2], 2))) {
                         maxDeformedValue[0] = passo * i;
-                        maxDeformedValue[1] = punteggi[i, 1];
-                        maxDeformedValue[2] = punteggi[i, 2];
+                        maxDeformedValue[1] = valori[i, 1];
+                        maxDeformedValue[2] = valori[i, 2];
                     }
-                    double val = Math.Max(Math.Abs(punteggi[i, 1]), Math.Abs(punteggi[i, 2]));
+                    double val = Math.Max(Math.Abs(valori[i, 1]), Math.Abs(valori[i, 2]));
                     if (val > this.maxDeflection) this.maxDeflection = val;
                 }
-                punteggi[punti, 0] = lunghezza;
-                punteggi[punti, 1] = frame.getBeamDeflection( ix, lunghezza)[0];
-                punteggi[punti, 2] = frame.getBeamDeflection(ix, lunghezza)[1];
-                double valMax = Math.Max(Math.Abs(punteggi[punti, 1]), Math.Abs(punteggi[punti, 2]));
+                valori[punti, 0] = lunghezza;
+                valori[punti, 1] = frame.getBeamDeflection( ix, lunghezza)[0];
+                valori[punti, 2] = frame.getBeamDeflection(ix, lunghezza)[1];
+                double valMax = Math.Max(Math.Abs(valori[punti, 1]), Math.Abs(valori[punti, 2]));
                 if (valMax > this.maxDeflection) {
                     this.maxDeflection = valMax;
                 }
-                deflectionList.Add(punteggi);
+                deflectionList.Add(valori);
                 double[,] tempGr = {
                     {rifUno[0], rifUno[1], rifUno[2]},
                     {rifDue[0], rifDue[1], rifDue[2]},
@@ -603,49 +603,49 @@ namespace Ever {
                 double[] rifDue = { lunghezza,
                     frame.getBeamMomentAt(i, lunghezza)
                 };
-                double[] maxDeformedValue = new double[2];
-                double[] minDeformedValue = new double[2];
+                double[] maxValue = new double[2];
+                double[] minValue = new double[2];
 
                 if (rifUno[1] < (rifDue[1])) {
-                    maxDeformedValue[0] = lunghezza;
-                    maxDeformedValue[1] = rifDue[1];
-                    minDeformedValue[0] = rifUno[0];
-                    minDeformedValue[1] = rifUno[1];
+                    maxValue[0] = lunghezza;
+                    maxValue[1] = rifDue[1];
+                    minValue[0] = rifUno[0];
+                    minValue[1] = rifUno[1];
                 } else {
-                    minDeformedValue[0] = lunghezza;
-                    minDeformedValue[1] = rifDue[1];
-                    maxDeformedValue[0] = rifUno[0];
-                    maxDeformedValue[1] = rifUno[1];
+                    minValue[0] = lunghezza;
+                    minValue[1] = rifDue[1];
+                    maxValue[0] = rifUno[0];
+                    maxValue[1] = rifUno[1];
                 }
 
                 int punti = (int)Math.Floor(this.vBeams.ElementAt(i).getRealLenght() * this.scale);
                 double passo = this.vBeams.ElementAt(i).getRealLenght() / (double)punti;
-                double[,] punteggi = new double[punti + 1, 2];
+                double[,] valori = new double[punti + 1, 2];
                 for (int j = 0; j < punti; ++j) {
-                    punteggi[j, 0] = passo * j;
-                    punteggi[j, 1] = frame.getBeamMomentAt (i, passo*j);
-                    double val = Math.Abs(punteggi[j, 1]);
+                    valori[j, 0] = passo * j;
+                    valori[j, 1] = frame.getBeamMomentAt (i, passo*j);
+                    double val = Math.Abs(valori[j, 1]);
                     if(val > maxDeflection) maxDeflection = val;
-                    if (punteggi[j, 1] > maxDeformedValue[1]) {
-                        maxDeformedValue[0] = punteggi[j, 0];
-                        maxDeformedValue[1] = punteggi[j, 1];
+                    if (valori[j, 1] > maxValue[1]) {
+                        maxValue[0] = valori[j, 0];
+                        maxValue[1] = valori[j, 1];
                     }
-                    if (punteggi[j, 1] < minDeformedValue[1]) {
-                        minDeformedValue[0] = punteggi[j, 0];
-                        minDeformedValue[1] = punteggi[j, 1];
+                    if (valori[j, 1] < minValue[1]) {
+                        minValue[0] = valori[j, 0];
+                        minValue[1] = valori[j, 1];
                     }
                 }
-                punteggi[punti, 0] = lunghezza;
-                punteggi[punti, 1] = frame.getBeamMomentAt (i, lunghezza);
-                if (Math.Abs(punteggi[punti, 1]) > maxDeflection) {
-                    maxDeflection = Math.Abs(punteggi[punti, 1]);
+                valori[punti, 0] = lunghezza;
+                valori[punti, 1] = frame.getBeamMomentAt (i, lunghezza);
+                if (Math.Abs(valori[punti, 1]) > maxDeflection) {
+                    maxDeflection = Math.Abs(valori[punti, 1]);
                 }
-                deflectionList.Add(punteggi);
+                deflectionList.Add(valori);
                 double[,] tempGr = {
                  {rifUno[0], rifUno[1]},
                  {rifDue[0], rifDue[1]},
-                 {minDeformedValue[0], minDeformedValue[1]},
-                 {maxDeformedValue[0], maxDeformedValue[1]}
+                 {minValue[0], minValue[1]},
+                 {maxValue[0], maxValue[1]}
                  };
                 tBdValues.Add(tempGr);
             }

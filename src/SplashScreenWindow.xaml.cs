@@ -6,9 +6,9 @@ namespace Ever
     /// <summary>
     /// Logica di interazione per SplashScreenWindow.xaml
     /// </summary>
-    public partial class Window1 : Window
+    public partial class SplashScreenWindow : Window
     {
-        public Window1()
+        public SplashScreenWindow()
         {
             InitializeComponent();
         }

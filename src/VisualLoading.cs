@@ -69,10 +69,10 @@ namespace Ever
                 case refSystem.global:
                     double t = Math.Atan2(b.y2R - b.y1R, b.x2R - b.x1R);
                     // Convert to beam local coordinates:
-                    double qyC = qy * Math.Sin(t) + qx * Math.Cos(t);
-                    double qxC = qy * Math.Cos(t) - qx * Math.Sin(t);
-                    loadList.Add(new StructureSolver.MemberLoadPattern(StructureSolver.TypeLoadPattern.uniformNormalLoading, -qxC));
-                    loadList.Add(new StructureSolver.MemberLoadPattern(StructureSolver.TypeLoadPattern.uniformParallelLoading, qyC));
+                    double qxC = qy * Math.Sin(t) + qx * Math.Cos(t);
+                    double qyC = qy * Math.Cos(t) - qx * Math.Sin(t);
+                    loadList.Add(new StructureSolver.MemberLoadPattern(StructureSolver.TypeLoadPattern.uniformNormalLoading, -qyC));
+                    loadList.Add(new StructureSolver.MemberLoadPattern(StructureSolver.TypeLoadPattern.uniformParallelLoading, qxC));
                     break;
                 case refSystem.local:
                     loadList.Add(new StructureSolver.MemberLoadPattern(StructureSolver.TypeLoadPattern.uniformNormalLoading, -qy));
