@@ -53,7 +53,7 @@ namespace Ever
                 "by any company in any way.";
             dialog.AdditionalDetailsText = "If you have any question about copyright issues " + 
                 "please contact me at info@author-site.example";
-            dialog.InstructionIcon = global::CommonDialog.CustomDialogIcons.Information;
+            dialog.InstructionIcon = CustomDialogIcons.Information;
             dialog.Show();
 
         }

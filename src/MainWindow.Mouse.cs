@@ -130,7 +130,6 @@ namespace Ever {
                     double xT2 = e.GetPosition(this.canvas1).X;
                     double yT2 = e.GetPosition(this.canvas1).Y;
                     draw();
-                    Line joinLine = new Line();                    
                     foreach (visualBeam beam in vBeams) {
                         //snap del punto alle linee guida
                         int snap = 10;
@@ -152,8 +151,7 @@ namespace Ever {
                         visualBeam vB = new visualBeam(this.tempBeam.x1V, this.tempBeam.y1V, x0, y0, x0T, y0T, scale, this, (string)Application.Current.FindResource("Beam") + " " + (vBeams.Count + 1).ToString());
                         vB.setEndPoint(this.tempBeam.x2V, this.tempBeam.y2V, x0, y0, x0T, y0T, scale);
                         visualNode nodo1 = new visualNode(this.tempBeam.x1V, this.tempBeam.y1V, x0, y0, x0T, y0T, scale, this, nodeType.none, (string)Application.Current.FindResource("Node") + " " + (vNodes.Count + 1).ToString());
-                        Double nodeNumber = vNodes.Count + 2;                        
-                        visualNode nodo2 = new visualNode(this.tempBeam.x2V, this.tempBeam.y2V, x0, y0, x0T, y0T, scale, this, nodeType.none, (string)Application.Current.FindResource("Node") + " " + nodeNumber.ToString());                
+                        visualNode nodo2 = new visualNode(this.tempBeam.x2V, this.tempBeam.y2V, x0, y0, x0T, y0T, scale, this, nodeType.none, (string)Application.Current.FindResource("Node") + " " + (vNodes.Count + 2).ToString());                
                         visualBeam beamTaglia1 = null;
                         visualBeam beamTaglia2 = null;
                         // taglia le aste esistenti alle quali il nodo appartiene
@@ -243,9 +241,6 @@ namespace Ever {
                         tempText.Visibility = System.Windows.Visibility.Hidden;
                         tempBeam.isVisible = false;
                         tempBeam.delete(this.canvas1);
-                        System.Windows.Controls.ListBoxItem item = new System.Windows.Controls.ListBoxItem();
-                        item.Content = (string)Application.Current.FindResource("Beam") + " " + (vBeams.Count).ToString();
-                        item.Tag = vB;
                         this.updateNodeMatLists();
                         setDisplayModeHinges();
                         draw();

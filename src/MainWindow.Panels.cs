@@ -117,7 +117,7 @@ namespace Ever {
                     maxDeformedValue[2] = rifDue[2];
                 }
                 int punti = (int)Math.Floor(this.vBeams.ElementAt(ix).getRealLenght() * this.scale);
-                double passo = this.vBeams.ElementAt(ix).getRealLenght() / (double)punti;
+                double passo = this.vBeams.ElementAt(ix).getRealLenght() / punti;
                 double[,] valori = new double[punti + 1, 3];
                 for (int i = 0; i < punti; ++i) {
                     valori[i, 0] = passo * i;
@@ -619,7 +619,7 @@ namespace Ever {
                 }
 
                 int punti = (int)Math.Floor(this.vBeams.ElementAt(i).getRealLenght() * this.scale);
-                double passo = this.vBeams.ElementAt(i).getRealLenght() / (double)punti;
+                double passo = this.vBeams.ElementAt(i).getRealLenght() / punti;
                 double[,] valori = new double[punti + 1, 2];
                 for (int j = 0; j < punti; ++j) {
                     valori[j, 0] = passo * j;

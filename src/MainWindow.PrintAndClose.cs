@@ -79,19 +79,19 @@ namespace Ever
                 dialog.DefaultButton = CustomDialogResults.Yes;
                 dialog.InstructionHeading = (string)Application.Current.FindResource("QuestionSaving");
                 dialog.InstructionText = (string)Application.Current.FindResource("WarningNoSave");
-                dialog.InstructionIcon = global::CommonDialog.CustomDialogIcons.Warning;
+                dialog.InstructionIcon = CustomDialogIcons.Warning;
 
                 CustomDialogResults result = dialog.Show();
                 switch (result)
                 {
-                    case global::CommonDialog.CustomDialogResults.No:
+                    case CustomDialogResults.No:
                         return;
 
-                    case global::CommonDialog.CustomDialogResults.Cancel:
+                    case CustomDialogResults.Cancel:
                         e.Cancel = true;
                         break;
 
-                    case global::CommonDialog.CustomDialogResults.Yes:
+                    case CustomDialogResults.Yes:
                         Microsoft.Win32.SaveFileDialog saveDlg = new Microsoft.Win32.SaveFileDialog();
                         saveDlg.Filter = "Ever File (*.evr)|*.evr";
                         saveDlg.Title = (string)Application.Current.FindResource("SaveStructure");

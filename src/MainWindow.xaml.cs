@@ -109,7 +109,7 @@ namespace Ever
                 double defliCoeff = 0;
                 if (Math.Round(maxDeflection, 8) != 0)
                 {
-                    defliCoeff = (double)zoomCoeff / (maxDeflection * scale);
+                    defliCoeff = zoomCoeff / (maxDeflection * scale);
 
                 }
                 pc.Add(new System.Windows.Point(firstX, firstY));
@@ -229,7 +229,7 @@ namespace Ever
                 double defliCoeff = 0;
                 if (Math.Round(maxDeflection, 8) != 0)
                 {
-                    defliCoeff = (double)zoomCoeff / (maxDeflection * scale);
+                    defliCoeff = zoomCoeff / (maxDeflection * scale);
 
                 }
                 pc.Add(new System.Windows.Point(firstX, firstY));

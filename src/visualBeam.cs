@@ -29,8 +29,6 @@ namespace Ever
         public bool isHover;
         public bool isConstructionLine = false;
 
-        private PropertyChangedEventHandler r;
-
         #region proprietà
 
         public double X1V
@@ -79,39 +77,13 @@ namespace Ever
         public MyVisualHost loadShow = new MyVisualHost();
         MainWindow main;
 
-        public event PropertyChangedEventHandler PropertyChanged
-        {
-            add
-            {
-                PropertyChangedEventHandler handler = r;
-                PropertyChangedEventHandler handler2;
-                do
-                {
-                    handler2 = handler;
-                    PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.r, value2, handler2);
-                }
-                while ((object)handler != (object)handler2);
-            }
-            remove
-            {
-                PropertyChangedEventHandler handler = r;
-                PropertyChangedEventHandler handler2;
-                do
-                {
-                    handler2 = handler;
-                    PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.r, value2, handler2);
-                }
-                while ((object)handler != (object)handler2);
-            }
-        }
+        public event PropertyChangedEventHandler PropertyChanged;
 
         private void NotifyPropertyChanged(String prop)
         {
-            if (r != null)
+            if (PropertyChanged != null)
             {
-                r(this, new PropertyChangedEventArgs(prop));                
+                PropertyChanged(this, new PropertyChangedEventArgs(prop));                
             }
         }
 

@@ -217,7 +217,7 @@ namespace StructureSolver
                 this.localDispMatrix.setElement(f4, 2, 0);
 
                 MatriceQuadrata invTMtrx = new MatriceQuadrata(this.tMtrx);
-                this.glbDisplMatrix = (Matrice)invTMtrx.matriceInversaFast() * this.localDispMatrix;
+                this.glbDisplMatrix = invTMtrx.matriceInversaFast() * this.localDispMatrix;
             }
             else if (!this.startHinge && this.endhinge)
                 {
@@ -234,7 +234,7 @@ namespace StructureSolver
                     this.localDispMatrix.setElement(f7, 5, 0);
 
                     MatriceQuadrata invTMtrx = new MatriceQuadrata(this.tMtrx);
-                    this.glbDisplMatrix = (Matrice)invTMtrx.matriceInversaFast() * this.localDispMatrix;
+                    this.glbDisplMatrix = invTMtrx.matriceInversaFast() * this.localDispMatrix;
                 }
                 else if(this.startHinge && this.endhinge)
                 {
@@ -253,7 +253,7 @@ namespace StructureSolver
                     this.localDispMatrix.setElement(f7, 5, 0);
 
                     MatriceQuadrata invTMtrx = new MatriceQuadrata(this.tMtrx);
-                    this.glbDisplMatrix = (Matrice)invTMtrx.matriceInversaFast() * this.localDispMatrix;
+                    this.glbDisplMatrix = invTMtrx.matriceInversaFast() * this.localDispMatrix;
                 }
         }
         public void setEndForces()

@@ -48,7 +48,7 @@ namespace StructureSolver
             }
             set
             {
-                this.sX = Math.Round(value, (15));
+                this.sX = Math.Round(value, 15);
             }
         }
 

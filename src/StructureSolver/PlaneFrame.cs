@@ -152,8 +152,7 @@ namespace StructureSolver
             eraseStiffnessMatrixRestrainedDisplacements();
             eraseRestrainedFixendEndForces();
             inverseStfMtrx = stiffnessMatrix.matriceInversaFast();
-            nodalDisp = (Matrice)inverseStfMtrx * (nodalLoads - fixedEndForces);
-            Matrice check = ((Matrice)stiffnessMatrix) * nodalDisp;
+            nodalDisp = inverseStfMtrx * (nodalLoads - fixedEndForces);
 
         }
 
