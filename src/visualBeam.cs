@@ -445,7 +445,7 @@ namespace Ever
             selRect.Width = l;
             selRect.Height = 2 * selRect.RadiusX;
             selRect.RenderTransformOrigin = new Point(0, 0.5);
-            selRect.RenderTransform = new RotateTransform(angle * 180/3.14159 + 180);
+            selRect.RenderTransform = new RotateTransform(angle * 180 / Math.PI + 180);
         }
         private double[] getRectCoeff()
         {
@@ -699,11 +699,11 @@ namespace Ever
 
             main.p1.Margin = new Thickness((projX + nodo1.xV) / 2 - main.p1.ActualWidth / 2, (projY + nodo1.yV) / 2 - main.p1.ActualHeight, 0, 0);
             main.p1.RenderTransformOrigin = new Point(0.5, 1);
-            main.p1.RenderTransform = new RotateTransform(getAngle() * 180 / 3.14159 + 180);
+            main.p1.RenderTransform = new RotateTransform(getAngle() * 180 / Math.PI + 180);
 
             main.p2.Margin = new Thickness((projX + nodo2.xV) / 2 - main.p2.ActualWidth / 2, (projY + nodo2.yV) / 2 - main.p2.ActualHeight, 0, 0);
             main.p2.RenderTransformOrigin = new Point(0.5, 1);
-            main.p2.RenderTransform = new RotateTransform(getAngle() * 180 / 3.14159 + 180);
+            main.p2.RenderTransform = new RotateTransform(getAngle() * 180 / Math.PI + 180);
 
             if (main.canvas1.Children.IndexOf(main.p1) < 0)
             {

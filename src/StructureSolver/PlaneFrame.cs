@@ -77,10 +77,10 @@ namespace StructureSolver
             int nPunti = 100;
 
             Matrice matMoments = new Matrice(nPunti + 1, 1);
-            Double length = beams.ElementAt(index).lenght / nPunti;
-            for (int i = 0; i <= 100; i++)
+            Double step = beams.ElementAt(index).lenght / nPunti;
+            for (int i = 0; i <= nPunti; i++)
             {
-                matMoments.addElement(beams.ElementAt(index).getMoment(length * i), i, 0);
+                matMoments.addElement(beams.ElementAt(index).getMoment(step * i), i, 0);
             }
             return matMoments;
         }
