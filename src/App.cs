@@ -6,7 +6,6 @@ using System.Reflection;
 using System.IO;
 using System.Globalization;
 using System.Diagnostics;
-using System.CodeDom.Compiler;
 
 namespace Ever {
     /// <summary>
@@ -16,7 +15,6 @@ namespace Ever {
 
     public enum refSystem { global, local }
 
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
     public class App : Application {
         
 
@@ -107,7 +105,6 @@ namespace Ever {
         /// <summary>
         /// Application Entry Point.
         /// </summary>
-        [System.Diagnostics.DebuggerNonUserCode()]
         [System.STAThreadAttribute()]
         public static void Main() {
             App app = new App();
@@ -115,7 +112,6 @@ namespace Ever {
             app.Run();
         }
 
-        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
         public void InitializeComponent() {
             this.Startup += new System.Windows.StartupEventHandler(this.Application_Startup);
             this.StartupUri = new System.Uri("MainWindow.xaml", System.UriKind.Relative);

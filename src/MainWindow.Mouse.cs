@@ -1,23 +1,18 @@
 namespace Ever {
     using System;
     using System.Collections.Generic;
-    using System.CodeDom.Compiler;
     using System.ComponentModel;
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
-    using System.Windows.Markup;
     using System.Windows.Media;
     using System.Windows.Media.Animation;
     using System.Windows.Shapes;
     using System.Windows.Threading;
     
     
-    /// <summary>
-    /// MainWindow
-    /// </summary>
-    public partial class MainWindow : System.Windows.Window, System.ComponentModel.INotifyPropertyChanged, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
+    public partial class MainWindow : System.Windows.Window, System.ComponentModel.INotifyPropertyChanged {
 
         private void mouseDown(object sender, MouseEventArgs e) {
             if ((e.RightButton == MouseButtonState.Pressed)) {

@@ -5,10 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 
 namespace Ever {
-    public partial class MainWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
-        /// <summary>
-        /// drawDeflections
-        /// </summary>
+    public partial class MainWindow : System.Windows.Window {
         private void drawDeflections() {
             // cancello disegni deformata precedenti
             foreach (System.Windows.Shapes.Polyline pl in this.deformedDrawings) {
@@ -86,9 +83,6 @@ namespace Ever {
             this.canvas1.Children.Add(this.diagram);
         }
         
-        /// <summary>
-        /// button17_Click
-        /// </summary>
         private void button17_Click(object sender, System.Windows.RoutedEventArgs e) {
             drawDiag = drawDiagType.Deformation;
             this.deflectionList.Clear();
@@ -150,15 +144,9 @@ namespace Ever {
             draw();
         }
         
-        /// <summary>
-        /// button3_Click
-        /// </summary>
         private void button3_Click(object sender, System.Windows.RoutedEventArgs e) {
         }
         
-        /// <summary>
-        /// button9_Click
-        /// </summary>
         private void button9_Click(object sender, System.Windows.RoutedEventArgs e) {
             if (this.nodeLoadBox.SelectedIndex > -1) {
                 visualNode vn = (visualNode)this.nodeLoadBox.SelectedItem;
@@ -168,9 +156,6 @@ namespace Ever {
 
         }
         
-        /// <summary>
-        /// button12_Click
-        /// </summary>
         private void button12_Click(object sender, System.Windows.RoutedEventArgs e) {
             if (this.nodeLoadBox.SelectedIndex > -1) {
                 visualNode vn = (visualNode)this.nodeLoadBox.SelectedItem;
@@ -179,9 +164,6 @@ namespace Ever {
             }
         }
         
-        /// <summary>
-        /// button10_Click
-        /// </summary>
         private void button10_Click(object sender, System.Windows.RoutedEventArgs e) {
             if (this.nodeLoadBox.SelectedIndex > -1) {
                 visualNode vn = (visualNode)this.nodeLoadBox.SelectedItem;
@@ -190,9 +172,6 @@ namespace Ever {
             }
         }
         
-        /// <summary>
-        /// button11_Click
-        /// </summary>
         private void button11_Click(object sender, System.Windows.RoutedEventArgs e) {
             if (this.nodeLoadBox.SelectedIndex > -1) {
                 visualNode vn = (visualNode)this.nodeLoadBox.SelectedItem;
@@ -201,9 +180,6 @@ namespace Ever {
             }
         }
         
-        /// <summary>
-        /// setOverlayWindowsPosition
-        /// </summary>
         private void setOverlayWindowsPosition() {
             this.border1.Margin = this.border2.Margin = new System.Windows.Thickness (10, 0, 0, 10);
             Canvas.SetTop(this.border1, this.canvas1.ActualHeight - this.frame1.Height - 6);
@@ -215,23 +191,14 @@ namespace Ever {
             }
         }
         
-        /// <summary>
-        /// Window_SizeChanged
-        /// </summary>
         private void Window_SizeChanged(object sender, System.Windows.SizeChangedEventArgs e) {
             setGriglia(this.passoGriglia);
             setOverlayWindowsPosition();
         }
         
-        /// <summary>
-        /// button5_Click
-        /// </summary>
         private void button5_Click(object sender, System.Windows.RoutedEventArgs e) {
         }
         
-        /// <summary>
-        /// button5_Click_1
-        /// </summary>
         private void button5_Click_1(object sender, System.Windows.RoutedEventArgs e) {
             this.isComputed = false;
             if (this.listBox3.SelectedIndex > -1 & this.listBox1.SelectedIndex > - 1) {
@@ -243,9 +210,6 @@ namespace Ever {
             setDisplayParameters();
         }
         
-        /// <summary>
-        /// button19_Click
-        /// </summary>
         private void button19_Click(object sender, System.Windows.RoutedEventArgs e) {
             this.isComputed = false;
             if (!this.canDraw) {
@@ -269,46 +233,25 @@ namespace Ever {
             draw();
         }
         
-        /// <summary>
-        /// etx_TextChanged
-        /// </summary>
         private void etx_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e) {
         }
         
-        /// <summary>
-        /// atx_TextChanged
-        /// </summary>
         private void atx_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e) {
         }
         
-        /// <summary>
-        /// Etxt_TextChanged
-        /// </summary>
         private void Etxt_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e) {
         }
         
-        /// <summary>
-        /// expander8_Expanded
-        /// </summary>
         private void expander8_Expanded(object sender, System.Windows.RoutedEventArgs e) {
         }
         
-        /// <summary>
-        /// expander9_Expanded
-        /// </summary>
         private void expander9_Expanded(object sender, System.Windows.RoutedEventArgs e) {
         }
         
-        /// <summary>
-        /// frame2_MouseMove
-        /// </summary>
         private void frame2_MouseMove(object sender, System.Windows.Input.MouseEventArgs e) {
             this.frame2.Focus();
         }
         
-        /// <summary>
-        /// button19_Click_1
-        /// </summary>
         private void button19_Click_1(object sender, System.Windows.RoutedEventArgs e) {
             this.mats.Add(new StructureSolver.Material(2e8, (string) Application.Current.FindResource("Material") + " " + (this.listBox2.Items.Count + 1).ToString(), 0));
             for (int i = 0; i < this.mats.Count - 1; ++i) {
@@ -317,9 +260,6 @@ namespace Ever {
             this.mats.ElementAt(this.mats.Count - 1).isSelected = true;
         }
         
-        /// <summary>
-        /// button20_Click
-        /// </summary>
         private void button20_Click(object sender, System.Windows.RoutedEventArgs e) {
             if (this.listBox2.SelectedIndex > -1) {
                 foreach (visualBeam vb in this.vBeams) {
@@ -331,9 +271,6 @@ namespace Ever {
 
         }
         
-        /// <summary>
-        /// button21_Click
-        /// </summary>
         private void button21_Click(object sender, System.Windows.RoutedEventArgs e) {
             this.isComputed = false;
             if (this.listBox2.SelectedIndex > -1) {
@@ -348,9 +285,6 @@ namespace Ever {
             draw();
         }
         
-        /// <summary>
-        /// button3_Click_1
-        /// </summary>
         private void button3_Click_1(object sender, System.Windows.RoutedEventArgs e) {
             sections.Add(new StructureSolver.SectionProperties(0.001, 0.1, (string) Application.Current.FindResource("Section") + " " + (this.secListBox.Items.Count+1).ToString()));
             this.sections.ElementAt(this.sections.Count - 1).isSelected = true;
@@ -359,9 +293,6 @@ namespace Ever {
             }
         }
         
-        /// <summary>
-        /// button4_Click_1
-        /// </summary>
         private void button4_Click_1(object sender, System.Windows.RoutedEventArgs e) {
             if (this.secListBox.SelectedIndex > -1) {
                 foreach (visualBeam vb in this.vBeams) {
@@ -372,9 +303,6 @@ namespace Ever {
             }
         }
         
-        /// <summary>
-        /// button18_Click
-        /// </summary>
         private void button18_Click(object sender, System.Windows.RoutedEventArgs e) {
             this.isComputed = false;
             if (this.secListBox.SelectedIndex > -1) {
@@ -389,9 +317,6 @@ namespace Ever {
             draw();
         }
         
-        /// <summary>
-        /// patternLoadBox_SelectionChanged
-        /// </summary>
         private void patternLoadBox_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e) {
             if (this.patternLoadBox.SelectedIndex > -1) {
                 this.button7.Visibility = System.Windows.Visibility.Visible;
@@ -421,9 +346,6 @@ namespace Ever {
             }
         }
         
-        /// <summary>
-        /// button6_Click
-        /// </summary>
         private void button6_Click(object sender, System.Windows.RoutedEventArgs e) {
             this.loads.Add(new LoadWrapper(refSystem.@global, 0, 0, (string) Application.Current.FindResource ("Load") + " " + (this.loads.Count + 1).ToString(), 0, 0));
             for (int i = 0; i < this.loads.Count-1; ++i) {
@@ -432,34 +354,19 @@ namespace Ever {
             this.loads.ElementAt(this.loads.Count - 1).isSelected = true;
         }
         
-        /// <summary>
-        /// frame1_MouseEnter
-        /// </summary>
         private void frame1_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e) {
             System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
         }
         
-        /// <summary>
-        /// frame1_MouseLeave
-        /// </summary>
         private void frame1_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e) {
         }
         
-        /// <summary>
-        /// loadBeamBox_SelectionChanged
-        /// </summary>
         private void loadBeamBox_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e) {
         }
         
-        /// <summary>
-        /// snapToGrid_Checked
-        /// </summary>
         private void snapToGrid_Checked(object sender, System.Windows.RoutedEventArgs e) {
         }
         
-        /// <summary>
-        /// button13_Click
-        /// </summary>
         private void button13_Click(object sender, System.Windows.RoutedEventArgs e) {
             if (this.passoGriglia < 5) {
                 this.passoGriglia += 0.1;
@@ -468,9 +375,6 @@ namespace Ever {
             }
         }
         
-        /// <summary>
-        /// button14_Click
-        /// </summary>
         private void button14_Click(object sender, System.Windows.RoutedEventArgs e) {
             if (this.passoGriglia > 0.2) {
                 this.passoGriglia -= 0.1;
@@ -479,9 +383,6 @@ namespace Ever {
             }
         }
         
-        /// <summary>
-        /// button7_Click
-        /// </summary>
         private void button7_Click(object sender, System.Windows.RoutedEventArgs e) {
             if (this.patternLoadBox.SelectedIndex > -1) {
                 foreach (visualBeam vb in this.vBeams) {
@@ -492,9 +393,6 @@ namespace Ever {
             }
         }
         
-        /// <summary>
-        /// FindVisualChild<childItem>
-        /// </summary>
         private childItem FindVisualChild<childItem>(DependencyObject obj) where childItem : DependencyObject {
             for (int i = 0; i < VisualTreeHelper.GetChildrenCount(obj); i++) {
                 DependencyObject child = VisualTreeHelper.GetChild(obj, i);
@@ -510,9 +408,6 @@ namespace Ever {
             return null;
         }
         
-        /// <summary>
-        /// setListboxItemsBorderVisibility
-        /// </summary>
         private void setListboxItemsBorderVisibility(System.Windows.Controls.ListBox lst) {
             foreach (object element in lst.Items) {
                 System.Windows.Controls.ListBoxItem itm = (System.Windows.Controls.ListBoxItem)lst.ItemContainerGenerator.ContainerFromItem(element);
@@ -525,9 +420,6 @@ namespace Ever {
             }
         }
         
-        /// <summary>
-        /// listBox2_SelectionChanged_2
-        /// </summary>
         private void listBox2_SelectionChanged_2(object sender, System.Windows.Controls.SelectionChangedEventArgs e) {
             if (this.listBox2.SelectedIndex > -1) {
                 this.button20.Visibility = System.Windows.Visibility.Visible;
@@ -539,30 +431,18 @@ namespace Ever {
             setDisplayParameters();
         }
         
-        /// <summary>
-        /// listBox2_MouseLeftButtonDown
-        /// </summary>
         private void listBox2_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e) {
             this.listBox2.SelectedIndex = -1;
         }
         
-        /// <summary>
-        /// secListBox_MouseLeftButtonDown
-        /// </summary>
         private void secListBox_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e) {
             this.secListBox.SelectedIndex = -1;
         }
         
-        /// <summary>
-        /// patternLoadBox_MouseLeftButtonDown
-        /// </summary>
         private void patternLoadBox_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e) {
             this.patternLoadBox.SelectedIndex = -1;
         }
         
-        /// <summary>
-        /// secListBox_SelectionChanged
-        /// </summary>
         private void secListBox_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e) {
             if (this.secListBox.SelectedIndex > -1) {
                 this.button4.Visibility = System.Windows.Visibility.Visible;
@@ -574,22 +454,13 @@ namespace Ever {
             setDisplayParameters();
         }
         
-        /// <summary>
-        /// nodeList_MouseLeftButtonDown
-        /// </summary>
         private void nodeList_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e) {
             this.nodeList.SelectedIndex = -1;
         }
         
-        /// <summary>
-        /// nodeList_SelectionChanged
-        /// </summary>
         private void nodeList_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e) {
         }
         
-        /// <summary>
-        /// button15_Click
-        /// </summary>
         private void button15_Click(object sender, System.Windows.RoutedEventArgs e) {
             drawDiag = drawDiagType.Moment;
             this.deflectionList.Clear();
