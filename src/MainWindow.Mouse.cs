@@ -23,28 +23,28 @@ namespace Ever {
             else {
                 Mouse.OverrideCursor = Cursors.Arrow;
                 if ((this.isDrawing == false)) {
-                    bool flag = false;
-                    bool flag2 = true;
+                    bool nodeClicked = false;
+                    bool noBeamHovered = true;
                     foreach (visualBeam beam in vBeams) {
                         if (beam.isHover) {
-                            flag2 = false;
+                            noBeamHovered = false;
                             break;
                         }
 
                     }
-                    bool flag3 = true;
-                    if (flag2) {
+                    bool noNodeHovered = true;
+                    if (noBeamHovered) {
                         foreach (visualNode node in vNodes) {
                             if (node.isHover) {
-                                flag3 = false;
+                                noNodeHovered = false;
                             } else {
                                 node.isSelected = false;
                             }
                             node.draw(this.canvas1);
                         }
-                        if (!flag3) {
+                        if (!noNodeHovered) {
                             setOverlayWindowsPosition();
-                            flag = true;
+                            nodeClicked = true;
                         }
                         else {
                             nodeLoadBox.SelectedIndex = -1;
@@ -60,23 +60,23 @@ namespace Ever {
                     if (!isSelecting &
                         !canDraw &
                         !isDrawing) {
-                        if (!flag) {
-                            bool flag5 = true;
+                        if (!nodeClicked) {
+                            bool nothingHovered = true;
                             foreach (visualBeam beam in vBeams) {
                                 if (beam.isHover) {
-                                    flag5 = false;
+                                    nothingHovered = false;
                                     break;
                                 }
 
                             }
-                            if (flag5) {
+                            if (nothingHovered) {
                                 foreach (visualNode node in vNodes) {
                                     if (node.isHover) {
-                                        flag5 = false;
+                                        nothingHovered = false;
                                         break;
                                     }
                                 }
-                                if (flag5) {
+                                if (nothingHovered) {
                                     this.isSelecting = true;
                                     this.startX = e.GetPosition(this.canvas1).X;
                                     this.startY = e.GetPosition(this.canvas1).Y;
@@ -183,20 +183,20 @@ namespace Ever {
                         }
                         visualNode nodo1T = new visualNode(this.tempBeam.x1V, this.tempBeam.y1V, x0, y0, x0T, y0T, scale, this, nodeType.none, "");
                         visualNode nodo2T = new visualNode(this.tempBeam.x2V, this.tempBeam.y2V, x0, y0, x0T, y0T, scale, this, nodeType.none, "");
-                        bool flag6 = true;
-                        bool flag7 = true;
+                        bool firstNodeIsNew = true;
+                        bool lastNodeIsNew = true;
                         foreach (visualNode node in vNodes) {
                             if (visualNode.isEqual(node, nodo1T)) {
-                                flag6 = false;
+                                firstNodeIsNew = false;
                             }
                             if (visualNode.isEqual(node, nodo2T)) {
-                                flag7 = false;
+                                lastNodeIsNew = false;
                             }
                         }
-                        if ((beamTaglia1 != null & flag6)) {
+                        if ((beamTaglia1 != null & firstNodeIsNew)) {
                             beamTaglia1.splitVisualBeam(this.tempBeam.x1V, this.tempBeam.y1V);
                         }
-                        if ((beamTaglia2 != null & flag7)) {
+                        if ((beamTaglia2 != null & lastNodeIsNew)) {
                             beamTaglia2.splitVisualBeam(this.tempBeam.x2V, this.tempBeam.y2V);
                         }
                         int n1 = -1;
@@ -400,8 +400,8 @@ namespace Ever {
                 } else {
                     selR.Stroke = new SolidColorBrush(Colors.White);
                 }
-                bool flag1 = true;
-                bool flag2 = true;
+                bool noVerticalGuide = true;
+                bool noHorizontalGuide = true;
 
                 foreach (visualBeam beam in this.vBeams) {
                     //snap del punto alle linee guida
@@ -428,7 +428,7 @@ namespace Ever {
                             xLine.Y1 = beam.y1V;
                             xLine.X2 = xT;
                             xLine.Y2 = yT;
-                            flag1 = false;
+                            noVerticalGuide = false;
                         }
                         else if (xT > beam.x2V - snap & xT < beam.x2V + snap) {
                             xT = beam.x2V;
@@ -436,7 +436,7 @@ namespace Ever {
                             xLine.Y1 = beam.y2V;
                             xLine.X2 = xT;
                             xLine.Y2 = yT;
-                            flag1 = false;
+                            noVerticalGuide = false;
                         }
                         if (yT > beam.y1V - snap & yT < beam.y1V + snap) {
                             yT = beam.y1V;
@@ -444,7 +444,7 @@ namespace Ever {
                             yLine.Y1 = beam.y1V;
                             yLine.X2 = xT;
                             yLine.Y2 = yT;
-                            flag2 = false;
+                            noHorizontalGuide = false;
                         }
                         else if (yT > beam.y2V - snap & yT < beam.y2V + snap) {
                             yT = beam.y2V;
@@ -452,17 +452,17 @@ namespace Ever {
                             yLine.Y1 = beam.y2V;
                             yLine.X2 = xT;
                             yLine.Y2 = yT;
-                            flag2 = false;
+                            noHorizontalGuide = false;
                         }
                     }
                 }
-                if (flag1) {
+                if (noVerticalGuide) {
                     xLine.X1 = 0;
                     xLine.Y1 = 0;
                     xLine.X2 = 0;
                     xLine.Y2 = 0;
                 }
-                if (flag2) {
+                if (noHorizontalGuide) {
                     yLine.X1 = 0;
                     yLine.Y1 = 0;
                     yLine.X2 = 0;

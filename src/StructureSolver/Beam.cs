@@ -121,14 +121,14 @@ namespace StructureSolver
         }
         public double getParallelDisplacementAt(double x)
         {
-            double IEx = this.mat.E * this.sec.Area;
+            double EA = this.mat.E * this.sec.Area;
             double sum = 0;
-            sum += this.localDispMatrix.getElementByIndex(0, 0) *IEx - this.localEndForces.getElementByIndex(0, 0) * x;
+            sum += this.localDispMatrix.getElementByIndex(0, 0) *EA - this.localEndForces.getElementByIndex(0, 0) * x;
             foreach (MemberLoadPattern lp in this.loadPatterns)
             {
                 sum -= lp.getU(x);
             }
-            return sum/IEx;
+            return sum/EA;
         }
         /// <summary>
         /// This methods gives the x (global) displacement of the bem at a distance x from the first node of the beam.
@@ -205,41 +205,41 @@ namespace StructureSolver
             this.setEndForces();
             if(this.startHinge&&!this.endhinge)
             {
-                double f3 =this.localDispMatrix.matrice[1,0];
-                double f6 = this.localDispMatrix.matrice[4, 0];
-                double f7 = this.localDispMatrix.matrice[5, 0];
+                double v1 =this.localDispMatrix.matrice[1,0];
+                double v2 = this.localDispMatrix.matrice[4, 0];
+                double fi2 = this.localDispMatrix.matrice[5, 0];
                 double sum = 0;
                 foreach (MemberLoadPattern lp in this.loadPatterns)
                 {
                     sum += lp.localFixedEndForces(this.l).matrice[2, 0];
                 }
-                double f4 = ((3 / (2 * this.l)) * (-f3 + f6)) - (0.5 * f7) - ((this.l / (4 * this.mat.E * this.sec.Jz)) * sum);
-                this.localDispMatrix.setElement(f4, 2, 0);
+                double fi1 = ((3 / (2 * this.l)) * (-v1 + v2)) - (0.5 * fi2) - ((this.l / (4 * this.mat.E * this.sec.Jz)) * sum);
+                this.localDispMatrix.setElement(fi1, 2, 0);
 
                 MatriceQuadrata invTMtrx = new MatriceQuadrata(this.tMtrx);
                 this.glbDisplMatrix = invTMtrx.matriceInversaFast() * this.localDispMatrix;
             }
             else if (!this.startHinge && this.endhinge)
                 {
-                    double f3 = this.localDispMatrix.matrice[1, 0];
-                    double f6 = this.localDispMatrix.matrice[4, 0];
-                    double f5 = this.localDispMatrix.matrice[2, 0];
+                    double v1 = this.localDispMatrix.matrice[1, 0];
+                    double v2 = this.localDispMatrix.matrice[4, 0];
+                    double fi1 = this.localDispMatrix.matrice[2, 0];
                     
                     double sum = 0;
                     foreach (MemberLoadPattern lp in this.loadPatterns)
                     {
                         sum += lp.localFixedEndForces(this.l).matrice[5,0];
                     }
-                    double f7 = ((3 / (2 * this.l)) * (-f3 + f6)) - (0.5 * f5) - ((this.l / (4 * this.mat.E * this.sec.Jz)) * sum);
-                    this.localDispMatrix.setElement(f7, 5, 0);
+                    double fi2 = ((3 / (2 * this.l)) * (-v1 + v2)) - (0.5 * fi1) - ((this.l / (4 * this.mat.E * this.sec.Jz)) * sum);
+                    this.localDispMatrix.setElement(fi2, 5, 0);
 
                     MatriceQuadrata invTMtrx = new MatriceQuadrata(this.tMtrx);
                     this.glbDisplMatrix = invTMtrx.matriceInversaFast() * this.localDispMatrix;
                 }
                 else if(this.startHinge && this.endhinge)
                 {
-                    double f3 = this.localDispMatrix.matrice[1, 0];
-                    double f6 = this.localDispMatrix.matrice[4, 0];
+                    double v1 = this.localDispMatrix.matrice[1, 0];
+                    double v2 = this.localDispMatrix.matrice[4, 0];
                     double sum1 = 0;
                     double sum2 = 0;
                     foreach (MemberLoadPattern lp in this.loadPatterns)
@@ -247,10 +247,10 @@ namespace StructureSolver
                         sum2 += lp.localFixedEndForces(this.l).matrice[5, 0];
                         sum1 += lp.localFixedEndForces(this.l).matrice[2, 0];
                     }
-                    double f2 = 1/this.l * (-f3 + f6) - (this.l / (6 * this.mat.E * this.sec.Jz)) * (2*sum1-sum2);
-                    double f7 = 1 / this.l * (-f3 + f6) - (this.l / (6 * this.mat.E * this.sec.Jz)) * (2 *sum2 - sum1);
-                    this.localDispMatrix.setElement(f2, 2, 0);
-                    this.localDispMatrix.setElement(f7, 5, 0);
+                    double fi1 = 1/this.l * (-v1 + v2) - (this.l / (6 * this.mat.E * this.sec.Jz)) * (2*sum1-sum2);
+                    double fi2 = 1 / this.l * (-v1 + v2) - (this.l / (6 * this.mat.E * this.sec.Jz)) * (2 *sum2 - sum1);
+                    this.localDispMatrix.setElement(fi1, 2, 0);
+                    this.localDispMatrix.setElement(fi2, 5, 0);
 
                     MatriceQuadrata invTMtrx = new MatriceQuadrata(this.tMtrx);
                     this.glbDisplMatrix = invTMtrx.matriceInversaFast() * this.localDispMatrix;
