@@ -492,10 +492,10 @@ namespace Ever
             }
             if (e.Key == Key.Escape)
             {
-                //scorro la lista dei nodi visivi e deseleziono
-                foreach (visualBeam vn in vBeams)
+                //scorro la lista delle aste visive e deseleziono
+                foreach (visualBeam vb in vBeams)
                 {
-                    vn.isSelected = false;
+                    vb.isSelected = false;
                 }
                 selectionWrapper.clear();
                

@@ -9,7 +9,7 @@ using System.ComponentModel;
 namespace Ever
 {
     /// <summary>
-    /// Logica di interazione per profilario.xaml
+    /// Logica di interazione per Profilario.xaml
     /// </summary>
     public partial class Profilario : Window
     {
