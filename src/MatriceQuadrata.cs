@@ -132,16 +132,15 @@ public class MatriceQuadrata : Matrice
     }
 
     public static MatriceQuadrata exchangeRows(double[,] matrice, int i1, int i2){
-        double[,] mat = matrice;
         double[,] ret = new double[matrice.GetLength(0), matrice.GetLength(1)];
         for (int i = 0; i < matrice.GetLength(0); i++){
             for (int j = 0; j < matrice.GetLength(1); j++){
                 if (i == i1)
-                    ret[i, j] = mat[i2, j];
+                    ret[i, j] = matrice[i2, j];
                 else if (i == i2)
-                    ret[i, j] = mat[i1, j];
+                    ret[i, j] = matrice[i1, j];
                 else
-                    ret[i, j] = mat[i, j];
+                    ret[i, j] = matrice[i, j];
             }
         }
         return new MatriceQuadrata(ret.GetLength(0), ret);
@@ -183,16 +182,15 @@ public class MatriceQuadrata : Matrice
                 }
             }
             if (i > r){
-                double[,] tempMax = M;
                 double[,] toReturn = new double[M.GetLength(0), M.GetLength(1)];
                 for (int _i = 0; _i < M.GetLength(0); _i++){
                     for (int j = 0; j < M.GetLength(1); j++){
                         if (_i == r)
-                            toReturn[_i, j] = tempMax[i, j];
+                            toReturn[_i, j] = M[i, j];
                         else if (_i == i)
-                            toReturn[_i, j] = tempMax[r, j];
+                            toReturn[_i, j] = M[r, j];
                         else
-                            toReturn[_i, j] = tempMax[_i, j];
+                            toReturn[_i, j] = M[_i, j];
                     }
                 }
                 M = toReturn;
