@@ -646,6 +646,12 @@ namespace Ever
                         break;
                 }
             }
+            OpenFileDialog op = new OpenFileDialog();
+            op.Filter = "Ever File (*.evr)|*.evr";
+            op.Title = (string)Application.Current.FindResource("OpenStructure");
+            bool? result = op.ShowDialog();
+            if (result != true)
+                return;
             foreach (visualBeam vb in vBeams)
             {
                 vb.delete(canvas1);
@@ -666,10 +672,6 @@ namespace Ever
             loads.Clear();
             mats.Clear();
             sections.Clear();
-            OpenFileDialog op = new OpenFileDialog();
-            op.Filter = "Ever File (*.evr)|*.evr";
-            op.Title = (string)Application.Current.FindResource("OpenStructure");
-            bool? result = op.ShowDialog();
             if (result == true)
             {
                 String file = op.FileName;
