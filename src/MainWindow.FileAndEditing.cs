@@ -198,7 +198,7 @@ namespace Ever
                                     //Young
                                     n = riga.IndexOf(tab);
 
-                                    double E = Double.Parse(riga.Substring(0, n));
+                                    double E = Double.Parse(n > -1 ? riga.Substring(0, n) : riga);
                                     if (n > -1)
                                     {
                                         riga = riga.Remove(0, n + 1);
