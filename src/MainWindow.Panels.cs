@@ -53,7 +53,7 @@ namespace Ever {
                     double wxv = tBdValues.ElementAt(beamIndex)[j, 2];
                     double xc = wyv * this.scale * zoom + (xa + xv * this.scale * Math.Cos(ang));
                     double yc = ya - xv * this.scale * Math.Sin(ang) - wxv * this.scale * zoom;
-                    if (!double.IsNaN(xc) | !double.IsNaN(yc)) {
+                    if (!double.IsNaN(xc) & !double.IsNaN(yc)) {
                         lb.Content = (Math.Round(Math.Sqrt(wyv * wyv + wxv * wxv) * 1000, 2).ToString() + "mm");
                         lb.Margin = new System.Windows.Thickness(xc, yc, 0, 0);
                         lb.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.LightBlue);

@@ -132,14 +132,16 @@ namespace Ever
                     double defl = tBdValues.ElementAt(j)[i, 1];
                     double x = firstX + disp * scale * Math.Cos(theta) - defl * scale * defliCoeff * Math.Sin(theta);
                     double y = firstY - disp * scale * Math.Sin(theta) - defl * scale * defliCoeff * Math.Cos(theta);
-                    if (!double.IsNaN(x) | !double.IsNaN(y))
+                    if (!double.IsNaN(x) & !double.IsNaN(y))
                     {
                         l.Content = (Math.Round(tBdValues.ElementAt(j)[i, 1], 1)).ToString() ?? "";
                         l.Margin = new Thickness(x, y, 0, 0);
                         l.Foreground = new SolidColorBrush(Colors.LightBlue);
                         l.FontSize = 11;
                         double rotationangle = vBeams.ElementAt(j).getAngle() - Math.PI / 2;
-                        l.Margin = new Thickness(x - l.ActualWidth / 2, y, 0, 0);
+                        double textWidth = new FormattedText((string)l.Content, System.Globalization.CultureInfo.CurrentCulture,
+                                FlowDirection.LeftToRight, new Typeface("Segoe UI"), 10, Brushes.White).Width;
+                        l.Margin = new Thickness(x - textWidth / 2, y, 0, 0);
                         l.RenderTransform = new RotateTransform(rotationangle * 180 / Math.PI, .5, 0); ;
                         valueLabels.Add(l);
                     }
@@ -252,14 +254,16 @@ namespace Ever
                     double defl = tBdValues.ElementAt(j)[i, 1];
                     double x = firstX + disp * scale * Math.Cos(theta) - defl * scale * defliCoeff * Math.Sin(theta);
                     double y = firstY - disp * scale * Math.Sin(theta) - defl * scale * defliCoeff * Math.Cos(theta);
-                    if (!double.IsNaN(x) | !double.IsNaN(y))
+                    if (!double.IsNaN(x) & !double.IsNaN(y))
                     {
                         l.Content = (Math.Round(tBdValues.ElementAt(j)[i, 1], 1)).ToString() ?? "";
                         l.Margin = new Thickness(x, y, 0, 0);
                         l.Foreground = new SolidColorBrush(Colors.LightBlue);
                         l.FontSize = 11;
                         double rotationangle = vBeams.ElementAt(j).getAngle() - Math.PI / 2;
-                        l.Margin = new Thickness(x - l.ActualWidth / 2, y, 0, 0);
+                        double textWidth = new FormattedText((string)l.Content, System.Globalization.CultureInfo.CurrentCulture,
+                                FlowDirection.LeftToRight, new Typeface("Segoe UI"), 10, Brushes.White).Width;
+                        l.Margin = new Thickness(x - textWidth / 2, y, 0, 0);
                         l.RenderTransform = new RotateTransform(rotationangle * 180 / Math.PI, .5, 0); ;
                         valueLabels.Add(l);
                     }
