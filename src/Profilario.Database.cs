@@ -35,6 +35,7 @@ namespace Ever
         private void loadSections(object sender, DoWorkEventArgs e)
         {
             string dbName = (string)e.Argument;
+            e.Result = dbName;
             string databasePath = System.AppDomain.CurrentDomain.BaseDirectory;
             OleDbConnection oleDbConnection = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + databasePath + @"\pData.evrdb");
             sectionNames.Clear();
@@ -89,6 +90,12 @@ namespace Ever
         }
         private void updateSections(object sender, RunWorkerCompletedEventArgs e)
         {
+            // another table was picked while this one loaded: load that one instead
+            if (e.Error == null && (string)e.Result != (string)comboBox1.SelectedItem)
+            {
+                bSections.RunWorkerAsync(comboBox1.SelectedItem);
+                return;
+            }
             comboBox2.Items.Clear();
             foreach (string s in sectionNames)
             {

@@ -39,7 +39,7 @@ namespace Ever
 
         private void comboBox1_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (comboBox1.SelectedIndex > -1)
+            if (comboBox1.SelectedIndex > -1 && !bSections.IsBusy)
                 bSections.RunWorkerAsync(comboBox1.SelectedItem);
         }
         private void comboBox2_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -65,6 +65,8 @@ namespace Ever
         private void button1_Click(object sender, RoutedEventArgs e)
         {
             ComboBoxItem currentItem = (ComboBoxItem)comboBox2.SelectedItem;
+            if (currentItem == null)
+                return;
             double[] values = (double[])currentItem.Tag;
             MainWindow mw = (MainWindow)Owner;
             mw.sections.Add(new StructureSolver.SectionProperties(Math.Round(values[2], 0) / 1e12, Math.Round(values[1], 0) / 1e6, (string)currentItem.Content));
