@@ -108,8 +108,9 @@ namespace Ever
                         double minMoment = Double.PositiveInfinity;
                         double maxMoment = Double.NegativeInfinity;
 
-                        for (double x = 0; x < b.lenght; x += b.lenght / 150)
+                        for (int k = 0; k <= 150; k++)
                         {
+                            double x = k * b.lenght / 150;
                             double tempAxial = b.getAxialForce(x);
                             if (tempAxial < minAxial) { minAxial = tempAxial; }
                             if (tempAxial > maxAxial) { maxAxial = tempAxial; }
@@ -204,7 +205,7 @@ namespace Ever
         private void writeXLS(string filename)
         {
             CarlosAg.ExcelXmlWriter.Workbook wb = new CarlosAg.ExcelXmlWriter.Workbook();
-            wb.ExcelWorkbook.ActiveSheetIndex = 1;
+            wb.ExcelWorkbook.ActiveSheetIndex = 0;
             wb.Properties.Author = System.Environment.UserName;
             wb.Properties.Title = "Ever analysis report";
             wb.Properties.Created = DateTime.Now;
