@@ -661,7 +661,7 @@ namespace Ever
                     partey = Math.Floor(canvH / (objectH / scale));
             Double newScale = Math.Min(partex, partey);
 
-            if (newScale > 10 & newScale < 500)
+            if (newScale >= 10 & newScale < 500)
             {
                 moveOrigin(canvas1.ActualWidth / 2 - x0, canvas1.ActualHeight / 2 - y0);
                 scale = newScale;
