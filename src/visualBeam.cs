@@ -33,10 +33,11 @@ namespace Ever
 
         public double X1V
         {
-            get { return x1R; }
+            get { return x1V; }
             set
             {
                 x1V = value;
+                x1R = ((x1V - x0V) / scaleF) + x0R;
                 setNodeCoords();
                 NotifyPropertyChanged("X1V");
                 draw(main.canvas1);
