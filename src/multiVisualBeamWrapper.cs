@@ -176,7 +176,7 @@ namespace Ever
                 s = Math.Round(l, 3).ToString() + "m";
                 foreach (visualBeam b in selectedBeams)
                 {
-                    if (b.getRealLenght() != l)
+                    if (Math.Round(b.getRealLenght(), 3) != Math.Round(l, 3))
                         s = "(valori multipli)";
                 }
             }
