@@ -22,7 +22,7 @@ public class MatriceQuadrata : Matrice
         : base(m.matrice.GetLength(0), m.matrice.GetLength(0), m.matrice)
     {
         dim = m.matrice.GetLength(0);
-        matrix = m.matrice;
+        matrix = matrice;
     }
     private static double determinante2per2(double[,] matrice){
         return matrice[0, 0] * matrice[1, 1] - matrice[1, 0] * matrice[0, 1];

@@ -196,5 +196,16 @@ namespace Ever.Tests
             near(2, r.matrice[0, 1]);
             near(1, r.matrice[0, 3]);
         }
+
+        [Fact]
+        public void SquareMatrixMadeFromAnotherOwnsItsElements()
+        {
+            // Beam inverts its transformation matrix through this copy
+            Matrice source = new Matrice(2, 2, new double[,] { { 1, 2 }, { 3, 4 } });
+            MatriceQuadrata copy = new MatriceQuadrata(source);
+            copy.setElement(9, 0, 0);
+            near(9 * 4 - 2 * 3, copy.determinante());
+            near(1, source.matrice[0, 0]);
+        }
     }
 }
