@@ -676,11 +676,8 @@ namespace Ever
             loads.Clear();
             mats.Clear();
             sections.Clear();
-            if (result == true)
-            {
-                String file = op.FileName;
-                loadFromFile(file);
-            }
+            String file = op.FileName;
+            loadFromFile(file);
             setListboxItemsBorderVisibility(listBox2);
             setListboxItemsBorderVisibility(nodeList);
             setListboxItemsBorderVisibility(patternLoadBox);
